@@ -1,0 +1,38 @@
+using System.Globalization;
+using System.Resources;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.CodeDom.Compiler;
+
+namespace ZALVETIA.Base.Doc.Properties {
+	[GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0"), DebuggerNonUserCode]
+	internal class Resources {
+		private static ResourceManager resourceMan;
+
+		private static CultureInfo resourceCulture;
+
+		[EditorBrowsable(EditorBrowsableState.Advanced)]
+		internal static ResourceManager ResourceManager {
+			get {
+				if (resourceMan == null) {
+					ResourceManager temp = new ResourceManager("ZALVETIA.Base.Doc.Properties.Resources", typeof(Resources).Assembly);
+					resourceMan = temp;
+				}
+				return resourceMan;
+			}
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Advanced)]
+		internal static CultureInfo Culture {
+			get {
+				return resourceCulture;
+			}
+			set {
+				resourceCulture = value;
+			}
+		}
+
+		internal Resources() {
+		}
+	}
+}
