@@ -232,15 +232,15 @@ namespace ZALVETIA.Base.Doc
             return GP_MapLib_Fld;
         }
         /// <summary>
-        /// The Name and NameCN parameters are stored crosswise; GP_Platform.ToString shows Name
-        /// unless NameCN is longer than 2 characters.
+        /// The Name and NameCN parameters are stored in their own fields; GP_Platform.ToString shows
+        /// Name unless NameCN is longer than 2 characters.
         /// </summary>
         private static void InitSysInfo_OnePlatform(GP_AppID AppID, string NameCN, string Name, string[] MapIDs)
         {
             GP_Platform gpPlatform = new GP_Platform();
             gpPlatform.AppID = AppID;
-            gpPlatform.NameCN = Name;
-            gpPlatform.Name = NameCN;
+            gpPlatform.NameCN = NameCN;
+            gpPlatform.Name = Name;
             gpPlatform.Days = 0;
             gpPlatform.Status = GP_Status.NotAdded;
 
@@ -598,7 +598,7 @@ namespace ZALVETIA.Base.Doc
         }
         /// <summary>
         /// Sys.GPS replaces the whole DefaultSysInfo. Without the file, the defaults leave AppID at
-        /// None, and slots 4 and 5 hold KCS and KCP, which is the reverse of their enum order.
+        /// None, and each slot holds the ID of its own GP_AppID.
         /// </summary>
         public static void LoadDeafaultInfo()
         {
@@ -619,8 +619,8 @@ namespace ZALVETIA.Base.Doc
                     DfSysInfo.MapIDs[1] = "KSP";
                     DfSysInfo.MapIDs[2] = "KSS";
                     DfSysInfo.MapIDs[3] = "KC2";
-                    DfSysInfo.MapIDs[4] = "KCS";
-                    DfSysInfo.MapIDs[5] = "KCP";
+                    DfSysInfo.MapIDs[4] = "KCP";
+                    DfSysInfo.MapIDs[5] = "KCS";
                 }
                 Update_Cat_Lan(DfSysInfo.AppID);
             }
