@@ -13,13 +13,14 @@ namespace CS.Core
     public static class System
     {
         /// <summary>
-        /// The root folder: the environment variable CSRS_ROOT, else the current directory.
+        /// The root folder, as a full path: the environment variable CSRS_ROOT, else the current
+        /// directory.
         /// </summary>
         internal static string Root()
         {
             string root = global::System.Environment.GetEnvironmentVariable("CSRS_ROOT");
             if (string.IsNullOrEmpty(root)) root = global::System.Environment.CurrentDirectory;
-            return root.TrimEnd('\\', '/') + "\\";
+            return global::System.IO.Path.GetFullPath(root).TrimEnd('\\', '/') + "\\";
         }
 
         /// <summary>
