@@ -35,7 +35,7 @@ namespace ZALVETIA.Base.Doc
             if (GP_Category == GP_Cat.FS || GP_Category == GP_Cat.SC)//in this tool, they are same.
             {
                 if (AIString.Equals("AI_GP_SC_V2023")) return true;
-                if (AIString.Equals("AI_FS_SC_V2023")) return true;
+                if (AIString.Equals("AI_GP_FS_V2023")) return true;
             }
             if (AIString.Equals(GetAIString())) return true;
             return false;

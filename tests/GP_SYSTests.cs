@@ -132,7 +132,7 @@ public class GP_SYSTests
     }
 
     [Fact]
-    public void The_AI_interface_follows_the_category_and_FS_accepts_SC()
+    public void The_AI_interface_follows_the_category_and_FS_and_SC_accept_each_other()
     {
         Update_Cat_Lan_ForEXP(GP_Cat.U12, GP_AppID.KSP);
         Assert.Equal("AI_GP_U12_V2023", GetAIString());
@@ -143,6 +143,9 @@ public class GP_SYSTests
         Update_Cat_Lan_ForEXP(GP_Cat.FS, GP_AppID.KS2);
         Assert.True(IsSameAIInterface("AI_GP_FS_V2023"));
         Assert.True(IsSameAIInterface("AI_GP_SC_V2023"));
+
+        Update_Cat_Lan_ForEXP(GP_Cat.SC, GP_AppID.KS2);
+        Assert.True(IsSameAIInterface("AI_GP_FS_V2023"));
     }
 
     [Fact]
