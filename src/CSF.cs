@@ -194,8 +194,8 @@ namespace ZALVETIA.Base.Doc
 
         /// <summary>
         /// Strings shorter than 4 characters come back unchanged. An absolute path that lacks
-        /// CSR_NAME gives an empty string. Otherwise the result is the path relative to the folder,
-        /// appended to fd's folder.
+        /// CSR_NAME, as every one does while it is empty, gives an empty string. Otherwise the
+        /// result is the path relative to the folder, appended to fd's folder.
         /// </summary>
         public static string GetFullFile(string FileName, CSFolder fd)
         {
@@ -203,7 +203,7 @@ namespace ZALVETIA.Base.Doc
             {
                 return FileName;
             }
-            if (FileName.Contains(":") && !FileName.Contains(CSR_NAME))
+            if (FileName.Contains(":") && (CSR_NAME.Length == 0 || !FileName.Contains(CSR_NAME)))
             {
                 return "";
             }

@@ -66,6 +66,7 @@ public class CSFTests
         Assert.Null(CSF.GetFullFile(null, CSFolder.CSRS_APP_Gui));
         Assert.Equal("a.b", CSF.GetFullFile("a.b", CSFolder.CSRS_APP_Gui));
         Assert.Equal(CSF.Get(CSFolder.CSRS_APP_Gui) + "Maps\\a.smp", CSF.GetFullFile("Maps\\\\a.smp", CSFolder.CSRS_APP_Gui));
+        Assert.Equal("", CSF.GetFullFile("C:\\Other\\a.smp", CSFolder.CSRS_APP_Gui));
 
         Assert.Equal("a.b", CSF.GetShortFile("a.b", CSFolder.CSRS_APP_Gui));
         Assert.Equal("Maps\\a.smp", CSF.GetShortFile("Maps\\\\a.smp", CSFolder.CSRS_APP_Gui));
