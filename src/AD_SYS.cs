@@ -664,8 +664,8 @@ namespace ZALVETIA.Base.Doc
                     DfSysInfo.MapIDs[(int)AD_AppID.DSP] = "KSP";
                     DfSysInfo.MapIDs[(int)AD_AppID.DSS] = "KSS";
                     DfSysInfo.MapIDs[(int)AD_AppID.DC2] = "KC2";
-                    DfSysInfo.MapIDs[(int)AD_AppID.DCP] = "KCS";
-                    DfSysInfo.MapIDs[(int)AD_AppID.DCS] = "KCP";
+                    DfSysInfo.MapIDs[(int)AD_AppID.DCP] = "KCP";
+                    DfSysInfo.MapIDs[(int)AD_AppID.DCS] = "KCS";
                 }
                 Update_Cat_Lan(DfSysInfo.AppID);
             }
