@@ -135,7 +135,7 @@ namespace ZALVETIA.Base.Doc
         /// backslash, as the fallback in LoadDeafaultInfo does.
         /// </summary>
         static string GP_GuiMap_Fld;
-        public static bool bBrasarelExp = false;
+        public static bool bClrExp = false;
         public static string ADVersion = "21.2.0.0";
         /// <summary>
         /// Starts as an empty object. LoadDeafaultInfo replaces it when Sys.GPS exists.
@@ -653,7 +653,7 @@ namespace ZALVETIA.Base.Doc
 
                 if (System.IO.File.Exists(GP_GuiMap_Fld + "Sys.GPS"))
                 {
-                    DfSysInfo = (DefaultSysInfo)BRASAREL.Archive.Load_XMLObj(GP_GuiMap_Fld + "Sys.GPS", typeof(DefaultSysInfo));
+                    DfSysInfo = (DefaultSysInfo)CLR.Archive.Load_XMLObj(GP_GuiMap_Fld + "Sys.GPS", typeof(DefaultSysInfo));
                 }
                 else
                 {
@@ -720,7 +720,7 @@ namespace ZALVETIA.Base.Doc
                 // exception ends in the catch block below.
                 DfSysInfo.AppID = appID;
                 DfSysInfo.MapIDs[(int)appID] = mapID;
-                BRASAREL.Archive.Save_XMLObj(DfSysInfo, typeof(DefaultSysInfo), GP_GuiMap_Fld + "Sys.GPS");
+                CLR.Archive.Save_XMLObj(DfSysInfo, typeof(DefaultSysInfo), GP_GuiMap_Fld + "Sys.GPS");
                 // Runs after AppID is stored, because Update_Cat_Lan reads the language rule from
                 // DfSysInfo.AppID.
                 Update_Cat_Lan(appID);
