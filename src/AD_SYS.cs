@@ -50,7 +50,7 @@ namespace ZALVETIA.Base.Doc
             public AD_SYS.LanguageID GetLanguage()
             {
                 LanguageID lan;
-                if ((int)AppID >= 3) lan = LanguageID.English;
+                if (AppID >= AD_AppID.DC2) lan = LanguageID.English;
                 else
                 {
                     if (DfSysInfo != null) lan = DfSysInfo.CoreLanID;
@@ -67,7 +67,7 @@ namespace ZALVETIA.Base.Doc
             public override string ToString()
             {
                 LanguageID lan;
-                if ((int)AppID >= 3) lan = LanguageID.English;
+                if (AppID >= AD_AppID.DC2) lan = LanguageID.English;
                 else
                 {
                     if (DfSysInfo != null) lan = DfSysInfo.CoreLanID;
@@ -101,7 +101,7 @@ namespace ZALVETIA.Base.Doc
             public override string ToString()
             {
                 LanguageID lan;
-                if ((int)AppID >= 3) lan = LanguageID.English;
+                if (AppID >= AD_AppID.DC2) lan = LanguageID.English;
                 else
                 {
                     if (DfSysInfo != null) lan = DfSysInfo.CoreLanID;
